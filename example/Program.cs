@@ -44,7 +44,8 @@ public static class Program {
 			Input.held = Enum.Parse<KeyCode>(words[1]);
 			break;
 		case "touch":
-			target?.SendMessage("OnTriggerEnter", GameObject.Find(words[2])?.GetComponent<Collider>());
+			Collider other = GameObject.Find(words[2])?.GetComponent<Collider>();
+			if(other != null) target?.SendMessage("OnTriggerEnter", other);
 			break;
 		default:
 			Console.WriteLine("unknown command: " + line);

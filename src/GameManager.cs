@@ -10,6 +10,6 @@ public class GameManager {
 	}
 
 	public bool crossplatform_mobile;
-	// True on a fresh start: MainMenuScript then sets up the interstitial and the volume.
+	// True on a fresh start.
 	public bool first_time = true;
 }

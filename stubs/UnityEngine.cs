@@ -14,6 +14,7 @@ namespace UnityEngine {
 		public static Vector3 operator +(Vector3 a, Vector3 b) => new(a.x + b.x, a.y + b.y, a.z + b.z);
 		public static Vector3 operator -(Vector3 a, Vector3 b) => new(a.x - b.x, a.y - b.y, a.z - b.z);
 		public static Vector3 operator *(Vector3 a, float f) => new(a.x * f, a.y * f, a.z * f);
+		public override string ToString() => $"({x}, {y}, {z})";
 	}
 	public record struct Quaternion(Vector3 eulerAngles) {
 		public static Quaternion identity => default;
@@ -34,7 +35,7 @@ namespace UnityEngine {
 	public static class Input { public static KeyCode? held; public static bool GetKey(KeyCode key) => held == key; }
 	public static class Screen { public static ScreenOrientation orientation; }
 	public static class AudioListener { public static bool pause; }
-	// Kept in a small file in the working directory, so the next run sees them.
+	// Kept in a file, so that the next run sees them.
 	public static class PlayerPrefs {
 		const string file = "playerprefs.txt";
 		static Dictionary<string, int> prefs = File.Exists(file) ? File.ReadAllLines(file).Select(l => l.Split('=')).ToDictionary(p => p[0], p => int.Parse(p[1])) : new();
@@ -57,7 +58,7 @@ namespace UnityEngine {
 				if(!g.keep && g.transform.parent == null) Object.Destroy(g);
 			scenes[name]();
 		}
-		// A 3D level takes a while to load: the old scene runs on meanwhile.
+		// The old scene runs on while the level loads.
 		public static AsyncOperation LoadLevelAsync(string name) {
 			Engine.At(null, 2, () => LoadLevel(name));
 			return new AsyncOperation();
@@ -160,7 +161,7 @@ namespace UnityEngine {
 		public Transform transform => gameObject.transform;
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
 	}
-	// Children take no offset from their parent: the local position is the position.
+	// No parent offsets: the local position is the position.
 	public class Transform : Component {
 		internal List<Transform> children = new();
 		public Transform parent { get; private set; }

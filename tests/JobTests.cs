@@ -7,7 +7,7 @@ using UnityEngine.AI;
 using UnityEngine.UI;
 using Xunit;
 
-// Each test starts the host afresh with empty prefs; the engine is static, so they run in turn.
+// Each test starts the host afresh; the engine is static, so the tests run in turn.
 public class JobTests {
 	readonly StringWriter output = new StringWriter();
 
