@@ -95,6 +95,7 @@ public static class Program {
 		script.locks = Enumerable.Range(1, 12).Select(n => new GameObject("Lock" + n)).ToArray();
 		script.loadingMenu = new GameObject("Loading");
 		script.filling = new GameObject("Filling");
+		script.filling.transform.SetParent(script.loadingMenu.transform);
 		script.loadingMenu.SetActive(false);
 		script.left = NewButton("Left", script.BtnLeft);
 		script.left.AddComponent<Image>();

@@ -29,7 +29,7 @@ public class iTween : MonoBehaviour {
 		if(args.ContainsKey("z")) to.z = Convert.ToSingle(args["z"]);
 		iTween tween = target.AddComponent<iTween>();
 		(tween.args, tween.from, tween.to, tween.apply) = (args, from, to, apply);
-		// speed is units or degrees a second, so the duration is the distance over it.
+		// speed is in units or degrees a second.
 		tween.duration = Convert.ToSingle(args["time"] ?? (to - from).magnitude / Convert.ToSingle(args["speed"]));
 	}
 
