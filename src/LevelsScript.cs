@@ -153,6 +153,7 @@ public class LevelsScript : MonoBehaviour {
 	public void btnPlay() {
 		// Only levels up to the unlocked count can start.
 		if(btnPress == false && level_num <= PlayerPrefs.GetInt("Level")) {
+			btnPress = true;
 			foreach(GameObject i in levelActive) {
 				i.GetComponent<Button>().enabled = false;
 			}

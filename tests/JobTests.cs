@@ -105,11 +105,11 @@ public class JobTests {
 		Run("click Play", "click Level3", "click Play");
 		Assert.True(Find("Level3").transform.localScale.x == 1.25f && Find("Level1").transform.localScale.x == 1);
 		Assert.Null(Find("Loading"));
-		Run("click Level2", "click Play", "wait 0.9");
+		Run("click Level2", "click Play", "click Play", "wait 0.9");
 		Assert.True(PlayerPrefs.GetInt("levelConditions") == 2 && Find("Loading") != null);
 		Assert.DoesNotContain("interstitial shown", output.ToString());
 		Run("wait 0.2");
-		Assert.True(output.ToString().Contains("ads: interstitial shown") && Scene == "1_Levels");
+		Assert.True(output.ToString().Split("ads: interstitial shown").Length == 2 && Scene == "1_Levels");
 		Run("wait 1");
 		Assert.Equal("2_GamePlay", Scene);
 	}
