@@ -14,21 +14,15 @@ public class RagdollScript : MonoBehaviour {
 	/// object.
 	/// </summary>
 	void DisableRagdoll(bool active) {
-		Component[] a = player.GetComponentsInChildren(typeof(CharacterJoint));
-	
-		foreach (CharacterJoint s in a) {
-			Destroy(s);
+		foreach (CharacterJoint joint in player.GetComponentsInChildren(typeof(CharacterJoint))) {
+			Destroy(joint);
 		}
 		
-		Component[] b = player.GetComponentsInChildren(typeof(Rigidbody));
-		
-		foreach (Rigidbody s in b) {
-			Destroy(s);
+		foreach (Rigidbody body in player.GetComponentsInChildren(typeof(Rigidbody))) {
+			Destroy(body);
 		}
 		
-		Component[] c = player.GetComponentsInChildren(typeof(Collider));
-		
-		foreach (Collider s in c) {
+		foreach (Collider collider in player.GetComponentsInChildren(typeof(Collider))) {
 		}
 	}
 }
