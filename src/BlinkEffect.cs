@@ -3,8 +3,6 @@ using System.Collections;
 
 public class BlinkEffect : MonoBehaviour {
 
-	private float time;
-
 	// Use this for initialization
 	void Start () {
 		StartCoroutine(blinkEffect());
@@ -23,16 +21,12 @@ public class BlinkEffect : MonoBehaviour {
 		//RGBA
 		GetComponent<tk2dTextMesh>().color = new Color(1, 1, 1, 0);
 
-		time = Random.Range(0.0f, 1.0f);
-
-		yield return new WaitForSeconds(time);
+		yield return new WaitForSeconds(Random.Range(0.0f, 1.0f));
 
 		//RGBA
 		GetComponent<tk2dTextMesh>().color = new Color(1, 1, 1, 1);
 
-		time = Random.Range(0.0f, 1.0f);
-
-		yield return new WaitForSeconds(time);
+		yield return new WaitForSeconds(Random.Range(0.0f, 1.0f));
 
 		StartCoroutine(blinkEffect());
 	}
