@@ -13,7 +13,7 @@ public class LevelsScript : MonoBehaviour {
 	private int Counter;
 	private bool btnLCheck, btnRCheck;
 
-	private float value;
+	private float pageWidth;
 
 	void Start () {
 		Time.timeScale = 1;
@@ -22,7 +22,7 @@ public class LevelsScript : MonoBehaviour {
 		level_num = 1;
 		Counter = 0;
 		// Page width in UI units. Each page step moves the level strip by this amount.
-		value = -800;
+		pageWidth = -800;
 
 		GameObject.Find("AudioSource").GetComponent<AudioSource>().volume = 1.0f;
 
@@ -53,7 +53,7 @@ public class LevelsScript : MonoBehaviour {
 		} else if(PlayerPrefs.GetInt("levelConditions") >= 5 && PlayerPrefs.GetInt("levelConditions") < 9) {
 			Counter = 1;
 
-			levels.GetComponent<RectTransform>().localPosition = new Vector3(-800, levels.GetComponent<RectTransform>().localPosition.y, levels.GetComponent<RectTransform>().localPosition.z);
+			levels.GetComponent<RectTransform>().localPosition = new Vector3(pageWidth, levels.GetComponent<RectTransform>().localPosition.y, levels.GetComponent<RectTransform>().localPosition.z);
 			left.GetComponent<Button>().enabled = true;
 			left.GetComponent<Image>().color = new Color(1, 1, 1, 1);
 			right.GetComponent<Button>().enabled = true;
@@ -90,7 +90,7 @@ public class LevelsScript : MonoBehaviour {
 	public void BtnLeft() {
 		if(Counter < 3 && btnLCheck == false) {
 			Counter++;
-			levels.GetComponent<RectTransform>().localPosition = new Vector3(levels.GetComponent<RectTransform>().localPosition.x + value, levels.GetComponent<RectTransform>().localPosition.y, levels.GetComponent<RectTransform>().localPosition.z);
+			levels.GetComponent<RectTransform>().localPosition = new Vector3(levels.GetComponent<RectTransform>().localPosition.x + pageWidth, levels.GetComponent<RectTransform>().localPosition.y, levels.GetComponent<RectTransform>().localPosition.z);
 
 			if(Counter == 2) {
 				left.GetComponent<Button>().enabled = false;
@@ -117,7 +117,7 @@ public class LevelsScript : MonoBehaviour {
 
 		if(Counter >= 0 && btnRCheck == false) {
 			Counter--;
-			levels.GetComponent<RectTransform>().localPosition = new Vector3(levels.GetComponent<RectTransform>().localPosition.x - value, levels.GetComponent<RectTransform>().localPosition.y, levels.GetComponent<RectTransform>().localPosition.z);
+			levels.GetComponent<RectTransform>().localPosition = new Vector3(levels.GetComponent<RectTransform>().localPosition.x - pageWidth, levels.GetComponent<RectTransform>().localPosition.y, levels.GetComponent<RectTransform>().localPosition.z);
 
 			if(Counter == 0) {
 				right.GetComponent<Button>().enabled = false;
