@@ -111,8 +111,8 @@ public class LevelsScript : MonoBehaviour {
 	public void BtnRight() {
 		// The level buttons are disabled here and come back only when EnableButtons runs 0.2 s
 		// later.
-		foreach(GameObject i in levelActive) {
-			i.GetComponent<Button>().enabled = false;
+		foreach(GameObject button in levelActive) {
+			button.GetComponent<Button>().enabled = false;
 		}
 
 		if(Counter >= 0 && btnRCheck == false) {
@@ -136,15 +136,15 @@ public class LevelsScript : MonoBehaviour {
 	}
 
 	void EnableButtons() {
-		foreach(GameObject i in levelActive) {
-			i.GetComponent<Button>().enabled = true;
+		foreach(GameObject button in levelActive) {
+			button.GetComponent<Button>().enabled = true;
 		}
 	}
 
 	public void btnLevel(int num) { 
 		level_num = num;
-		foreach(GameObject i in levelActive) {
-			i.transform.localScale = new Vector3(1, 1, 1);
+		foreach(GameObject button in levelActive) {
+			button.transform.localScale = new Vector3(1, 1, 1);
 		}
 		
 		levelActive[level_num - 1].transform.localScale = new Vector3(1.25f, 1.25f, 1.25f);
@@ -154,8 +154,8 @@ public class LevelsScript : MonoBehaviour {
 		// Only levels up to the unlocked count can start.
 		if(btnPress == false && level_num <= PlayerPrefs.GetInt("Level")) {
 			btnPress = true;
-			foreach(GameObject i in levelActive) {
-				i.GetComponent<Button>().enabled = false;
+			foreach(GameObject button in levelActive) {
+				button.GetComponent<Button>().enabled = false;
 			}
 			// Saved so the next visit opens on this level's page with it enlarged.
 			PlayerPrefs.SetInt("levelConditions", level_num);
